@@ -67,6 +67,46 @@ namespace DAXDesktopUI.Helpers
 
         }
 
+        /// <summary>
+        /// The inverse of GetProfileConfig: draws the levels (band 0 on the left) and the three
+        /// switches, in the class's own colours, as exact 480 x 400 pixels that it reads back.
+        /// </summary>
+        public static BitmapSource CreateProfileImage(int[] geqLevels, int[] features)
+        {
+            const int width = 480;
+            const int height = 400;
+            var clr = new ImageProcess();
+            var pixels = new int[width * height];
+            Action<int, int, int, int, int> fill = (left, top, w, h, rgb) =>
+            {
+                for (int y = top; y < top + h; y++)
+                    for (int x = left; x < left + w; x++)
+                        pixels[x + y * width] = clr.BLACK | rgb;
+            };
+
+            fill(0, 0, width, height, clr._thumbColor);
+            fill(20, 20, 440, 360, clr._bkgColor);
+            fill(40, 36, 200, 16, clr._blackColor);
+            // The corners of the equalizer box, x 40..439 and y 70..261.
+            fill(40, 70, 8, 8, clr._markColor);
+            fill(432, 70, 8, 8, clr._markColor);
+            fill(40, 254, 8, 8, clr._markColor);
+            fill(432, 254, 8, 8, clr._markColor);
+            for (int i = 0; i < geqLevels.Length; i++)
+            {
+                var top = Math.Round((70 + 261) / 2.0 - 2.5 - geqLevels[i] * (0.9 * 191 + 1) / 384);
+                fill(52 + 19 * i, (int)top, 10, 6, clr._thumbColor);
+            }
+            var switchLefts = new int[] { 63, 209, 356 };
+            for (int i = 0; i < switchLefts.Length; i++)
+            {
+                fill(switchLefts[i], 300, 60, 24, clr._knobColor);
+                fill(switchLefts[i] + (features[i] == 1 ? 48 : 4), 314, 8, 8, clr._markColor);
+            }
+
+            return BitmapSource.Create(width, height, 96, 96, System.Windows.Media.PixelFormats.Bgra32, null, pixels, width * 4);
+        }
+
         private BitmapImage LoadImageFile(string imgFile)
         {
             if (!File.Exists(imgFile)) return null;

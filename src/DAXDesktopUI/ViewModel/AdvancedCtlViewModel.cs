@@ -90,6 +90,16 @@ namespace DAXDesktopUI.ViewModel
             }
             return false;
         }
+
+        /// <summary>
+        /// The mirror of SetProfileConfig: the band values, and features[0..2] = 1 or 0 for
+        /// surround, dialog enhancement and volume leveling.
+        /// </summary>
+        public void GetProfileConfig(out int[] geqLevels, out int[] features)
+        {
+            geqLevels = GEQLevels.Select(t => t.Value).ToArray();
+            features = new int[] { SurroundVirtualizerEnable ? 1 : 0, DialogEnhancerEnable ? 1 : 0, VolumeLevelerEnable ? 1 : 0 };
+        }
         #endregion
 
         #region Event handlers
