@@ -65,6 +65,7 @@ namespace DAXDesktopUI
 
             InitializeComponent();
             RelocateWindow();
+            this.listbox.SelectionChanged += new SelectionChangedEventHandler(listbox_SelectionChanged);
             this.DataContext = _viewModel;
 
             string logoData = _viewModel.LogoData;
@@ -89,7 +90,6 @@ namespace DAXDesktopUI
             this.Activated += new EventHandler(MainWindow_Activated);
             this.Deactivated += new EventHandler(MainWindow_Deactivated);
             this.SizeChanged += new SizeChangedEventHandler(MainWindow_SizeChanged);
-            this.listbox.SelectionChanged += new SelectionChangedEventHandler(listbox_SelectionChanged);
             SystemParameters.StaticPropertyChanged += new PropertyChangedEventHandler(SystemParameters_StaticPropertyChanged);
             // A track state of -1 means the user has not yet accepted or declined tracking, so the
             // legal page is shown before anything else.

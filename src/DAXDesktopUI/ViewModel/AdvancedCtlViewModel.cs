@@ -97,7 +97,7 @@ namespace DAXDesktopUI.ViewModel
         /// </summary>
         public void GetProfileConfig(out int[] geqLevels, out int[] features)
         {
-            geqLevels = GEQLevels.Select(t => t.Value).ToArray();
+            geqLevels = _api.GEQLevels;
             features = new int[] { SurroundVirtualizerEnable ? 1 : 0, DialogEnhancerEnable ? 1 : 0, VolumeLevelerEnable ? 1 : 0 };
         }
         #endregion
