@@ -12,8 +12,6 @@ namespace DAXDesktopUI.ViewModel
         {
             public string FriendlyName { get; set; }
             public EndpointFormFactor FormFactor { get; set; }
-            public bool Offloaded { get; set; }
-            public bool IsDefault { get; set; }
         }
 
         public class PeripheralInfo
@@ -90,7 +88,7 @@ namespace DAXDesktopUI.ViewModel
                 uint formFactor;
                 bool offloaded, isDefault;
                 Api.GetEndpointData(i, out name, out formFactor, out offloaded, out isDefault);
-                endpoints.Add(new EndpointInfo { FriendlyName = name, FormFactor = (EndpointFormFactor)formFactor, Offloaded = offloaded, IsDefault = isDefault });
+                endpoints.Add(new EndpointInfo { FriendlyName = name, FormFactor = (EndpointFormFactor)formFactor });
             }
             Endpoints = endpoints;
         }
