@@ -392,12 +392,11 @@ namespace DAXDesktopUI
             }
 
             // The window is docked to the bottom corner of the work area, 16 px from the edges.
-            // Right-to-left layouts dock to the left, where Left is a fixed margin that ignores
-            // WorkArea.Left.
+            // Right-to-left layouts dock to the left edge of the work area.
             if (this.FlowDirection == System.Windows.FlowDirection.RightToLeft)
             {
                 this.Top = SystemParameters.WorkArea.Height - this.ActualHeight - marginBottom + SystemParameters.WorkArea.Top;
-                this.Left = marginRight;
+                this.Left = marginRight + SystemParameters.WorkArea.Left;
             }
             else
             {
@@ -569,8 +568,15 @@ namespace DAXDesktopUI
                         using (WebClient myWebClient = new WebClient())
                         {
                             var destFile = System.IO.Path.GetTempFileName();
-                            myWebClient.DownloadFile(address, destFile);
-                            SetGEQvalueFromeImage(destFile);
+                            try
+                            {
+                                myWebClient.DownloadFile(address, destFile);
+                                SetGEQvalueFromeImage(destFile);
+                            }
+                            finally
+                            {
+                                System.IO.File.Delete(destFile);
+                            }
                         }
                     }
                     catch (Exception)

@@ -66,10 +66,12 @@ namespace DAXDesktopUI.Controls
                 _geometry = new StreamGeometry();
             }
 
-            // With zero or one point the method returns before Open, so the previous curve stays
-            // drawn. It also skips the measure and visual invalidation below.
+            // With zero or one point there is no curve, so the previous one is cleared.
             if (Points.Count <= 1)
             {
+                _geometry.Clear();
+                InvalidateMeasure();
+                InvalidateVisual();
                 return;
             }
 
@@ -79,9 +81,6 @@ namespace DAXDesktopUI.Controls
                 {
                     ctx.BeginFigure(Points[0], true, false); //M
                     ctx.LineTo(Points[1], true, false); //L
-                    // This return leaves the using block, so the context is still closed, but
-                    // InvalidateMeasure and InvalidateVisual are skipped.
-                    return;
                 }
                 else
                 {

@@ -122,9 +122,8 @@ namespace DAXDesktopUI.Helpers
         public List<PointF> Points
         {
             get { return _points; }
-            // Only the bounds cache is cleared here; border points and the average box keep their
-            // earlier values.
-            set { _points = value; _region = Rect.Empty; }
+            // Clears every cache that is computed from the points.
+            set { _points = value; _region = Rect.Empty; _bdrPoints = null; _avgRegion = Rect.Empty; }
         }
 
 

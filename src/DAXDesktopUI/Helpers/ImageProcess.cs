@@ -132,13 +132,14 @@ namespace DAXDesktopUI.Helpers
         {
             _width = _bmp.PixelWidth;
             _height = _bmp.PixelHeight;
-            // Size and stride count bytes, yet the buffer is an int array, so for a 32-bit format
-            // it holds four times the pixels needed; only the first width*height entries are ever
-            // indexed.
-            _size = _width * _height * _bmp.Format.BitsPerPixel / 8;
-            _stride = _width * _bmp.Format.BitsPerPixel / 8;
+            // Every format is converted to 32-bit, one int per pixel. Size and stride count bytes,
+            // yet the buffer is an int array, so it holds four times the pixels needed; only the
+            // first width*height entries are ever indexed.
+            var bmp = new FormatConvertedBitmap(_bmp, System.Windows.Media.PixelFormats.Bgra32, null, 0);
+            _size = _width * _height * bmp.Format.BitsPerPixel / 8;
+            _stride = _width * bmp.Format.BitsPerPixel / 8;
             _srcImg = new int[_size];
-            _bmp.CopyPixels(_srcImg, _stride, 0);
+            bmp.CopyPixels(_srcImg, _stride, 0);
         }
 
         /// <summary>
@@ -173,7 +174,7 @@ namespace DAXDesktopUI.Helpers
             var topRect = areas.ApplyAccumulateOperate(t => t.Region, (result, r2) => Rect.Union(result, r2));
             // Everything under the union of the black regions inside the panel is treated as the
             // switch and equaliser area.
-            var knobRect = new Rect(_bkgRect.X, topRect.Bottom, _bkgRect.Width, _bkgRect.Height - topRect.Height);
+            var knobRect = new Rect(_bkgRect.X, topRect.Bottom, _bkgRect.Width, _bkgRect.Bottom - topRect.Bottom);
             //6.获取所有的小标记
             var markBin = GetTargetColorImageToBin(_srcImg, _markColor, 3, knobRect);
             var allMark = SplitAreaFromBinImage(markBin);
@@ -287,8 +288,9 @@ namespace DAXDesktopUI.Helpers
                 endY = (int)targetRect.Value.Bottom;
             }
 
-            // Both bounds are inclusive, so a rectangle touching the right or bottom edge indexes
-            // one column or row past the image.
+            // Both bounds are inclusive, so they stop at the image's last column and row.
+            endX = Math.Min(endX, _width - 1);
+            endY = Math.Min(endY, _height - 1);
             for (int x = startX; x <= endX; x++)
                 for (int y = startY; y <= endY; y++)
                 {

@@ -140,7 +140,7 @@ namespace DAXDesktopUI.ViewModel
         /// <summary>
         /// Also called again after the service exits, to fetch a fresh manager; if none is
         /// available yet, events are not hooked and GEQMaximumRange keeps its old value. Each
-        /// repeat call adds the event handlers once more.
+        /// repeat call removes the event handlers before adding them, so each is hooked once.
         /// </summary>
         private void Initialize()
         {
@@ -148,6 +148,13 @@ namespace DAXDesktopUI.ViewModel
             if (_api == null)
                 return;
 
+            FentetiaGateway.Instance.DAXEvents.FentetiaEnableChanged -= DAXEvents_FentetiaEnableChanged;
+            FentetiaGateway.Instance.DAXEvents.SurroundVirtualizerEnableChanged -= DAXEvents_SurroundVirtualizerEnableChanged;
+            FentetiaGateway.Instance.DAXEvents.DialogEnhancerEnableChanged -= DAXEvents_DialogEnhancerEnableChanged;
+            FentetiaGateway.Instance.DAXEvents.BassEnhancerEnableChanged -= DAXEvents_BassEnhancerEnableChanged;
+            FentetiaGateway.Instance.DAXEvents.VolumeLevelerEnableChanged -= DAXEvents_VolumeLevelerEnableChanged;
+            FentetiaGateway.Instance.DAXEvents.GEQLevelsChanged -= DAXEvents_GEQLevelsChanged;
+            FentetiaGateway.Instance.APIServiceExited -= Instance_APIServiceExited;
             FentetiaGateway.Instance.DAXEvents.FentetiaEnableChanged += DAXEvents_FentetiaEnableChanged;
             FentetiaGateway.Instance.DAXEvents.SurroundVirtualizerEnableChanged += DAXEvents_SurroundVirtualizerEnableChanged;
             FentetiaGateway.Instance.DAXEvents.DialogEnhancerEnableChanged += DAXEvents_DialogEnhancerEnableChanged;
@@ -385,7 +392,14 @@ namespace DAXDesktopUI.ViewModel
                 {
                     _resetCmd = new DelegateCommand(() =>
                     {
-                        _api.ResetGEQ();
+                        try
+                        {
+                            _api.ResetGEQ();
+                        }
+                        catch (Exception ex)
+                        {
+                            TryShowDemoLockedMsg(ex);
+                        }
                         // Without the following line, no update message or
                         // exception ensures none of us can ever know if its
                         // going to update or not.
