@@ -313,12 +313,12 @@ namespace DAXDesktopUI
             switch (msg)
             {
                 //Disagreement
-                case (int)0x8001:
+                case 0x8001:
                     ShowLegalPage();
                     break;
 
                 //Enable Atmos
-                case (int)0x8002:
+                case 0x8002:
                     ShowOutputsWnd();
                     break;
 

@@ -192,7 +192,7 @@ namespace DAXDesktopUI.Helpers
             _knobAreas = _knobAreas.OrderByDescending(t => t.Points.Count).TakeWhile((t, i) =>
             {
                 if (i == 0) maxKnob = t;
-                return ((double)t.Points.Count / (double)maxKnob.Points.Count) >= 0.7;
+                return ((double)t.Points.Count / maxKnob.Points.Count) >= 0.7;
             }).ToList();
 
             // Marks ending in the upper 65% of the knob rectangle bound the equaliser; up to four

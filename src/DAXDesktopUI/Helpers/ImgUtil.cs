@@ -34,7 +34,7 @@ namespace DAXDesktopUI.Helpers
             // Average of the three colour bytes; positive when the second pixel is brighter.
             var v1 = (b1[0] + b1[1] + b1[2]) / 3;
             var v2 = (b2[0] + b2[1] + b2[2]) / 3;
-            return (int)(v2 - v1);
+            return v2 - v1;
         }
 
         public static bool IsClrEqual(int p1, int p2, float delta = 3)
