@@ -561,7 +561,7 @@ namespace DAXDesktopUI
 
                 // The download runs off the UI thread and its failures are discarded, so a bad
                 // address or failed download leaves the equalizer unchanged.
-                var t = Task.Run(() =>
+                Task.Run(() =>
                 {
                     try
                     {
@@ -592,10 +592,7 @@ namespace DAXDesktopUI
             const int GEQBandLimit = 20;
             const int GEQCoeffLimit = 3;
 
-            int[] geqValues = new int[GEQBandLimit];
-            int[] geqSliders = new int[GEQCoeffLimit];
-
-            if (ImageProcess.GetProfileConfig(file, out geqValues, out geqSliders)
+            if (ImageProcess.GetProfileConfig(file, out int[] geqValues, out int[] geqSliders)
                 && geqValues.Length == GEQBandLimit && geqSliders.Length == GEQCoeffLimit)
             {
                 _viewModel.IsFentetiaEnable = true;
